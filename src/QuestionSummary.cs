@@ -1,0 +1,43 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.UI;
+
+public class QuestionSummary : MonoBehaviour
+{
+    [SerializeField]
+    private TextMeshProUGUI _title;
+    [SerializeField]
+    private TextMeshProUGUI _question;
+    [SerializeField]
+    private TextMeshProUGUI _details;
+    [SerializeField]
+    private Image _iconCorrect;
+    [SerializeField]
+    private Image _iconWrong;
+
+    /// <summary>
+    /// Details start hidden and are shown through ToggleDetails.
+    /// </summary>
+    private void Awake()
+    {
+        _details.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// The solution argument is accepted but not displayed here.
+    /// </summary>
+    public void Init(string title, string question, string info, string solution, bool correct)
+    {
+        _title.text = title;
+        _question.text = question;
+        _details.text = info;
+
+        _iconCorrect.gameObject.SetActive(correct);
+        _iconWrong.gameObject.SetActive(!correct);
+    }
+
+    public void ToggleDetails()
+    {
+        _details.gameObject.SetActive(!_details.gameObject.activeSelf);
+    }
+}
