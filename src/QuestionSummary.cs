@@ -24,13 +24,13 @@ public class QuestionSummary : MonoBehaviour
     }
 
     /// <summary>
-    /// The solution argument is accepted but not displayed here.
+    /// The solution and the info are the details behind the toggle.
     /// </summary>
     public void Init(string title, string question, string info, string solution, bool correct)
     {
         _title.text = title;
         _question.text = question;
-        _details.text = info;
+        _details.text = solution + "\n" + info;
 
         _iconCorrect.gameObject.SetActive(correct);
         _iconWrong.gameObject.SetActive(!correct);

@@ -1,0 +1,6 @@
+/// <summary>
+/// Shown while the final trophy is out of reach.
+/// </summary>
+public class PopupNoTrophy : Popup
+{
+}
