@@ -104,7 +104,11 @@ public static class Player
         int n = 0;
         int colon = name.LastIndexOf(':');
         if (colon > 0 && int.TryParse(name.Substring(colon + 1), out n)) name = name.Substring(0, colon);
+        // An open popup covers the screen: only the newest one takes input.
+        GameObject popup = null;
         foreach (GameObject root in Host.Roots)
+            if (root.activeSelf && root.GetComponent<Popup>() != null) popup = root;
+        foreach (GameObject root in popup != null ? new[] { popup } : Host.Roots)
         {
             GameObject found = Find(root, name, ref n);
             if (found != null) return found;
@@ -148,6 +152,8 @@ public static class Player
         if (image != null && image.sprite != null) screen.Append(" (").Append(image.sprite.name).Append(')');
         if (text != null) screen.Append(" \"").Append(text.text).Append('"');
         if (textMesh != null) screen.Append(" \"").Append(textMesh.text).Append('"');
+        if (textMesh != null) foreach (TMP_LinkInfo link in textMesh.textInfo.linkInfo)
+                screen.Append(" [link ").Append(link.linkTextfirstCharacterIndex).Append('-').Append(link.linkTextfirstCharacterIndex + link.linkTextLength - 1).Append(']');
         if (dropdown != null && dropdown.options.Count > 0) screen.Append(" \"").Append(dropdown.options[dropdown.value].text).Append('"');
         if (slider != null) screen.Append(" = ").Append(slider.value.ToString(CultureInfo.InvariantCulture));
         if (go.GetComponent<IPointerClickHandler>() != null) screen.Append(" [click]");

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class Location : MonoBehaviour
 {
@@ -43,8 +44,9 @@ public class Location : MonoBehaviour
             yield break;
         }
 
-        // Coordinates are concatenated with the current culture's number format.
-        InAppBrowser.ExecuteJS("getLocation(" + Input.location.lastData.latitude + "," + Input.location.lastData.longitude + ");");
+        // Coordinates with a decimal point whatever the device's culture, as JavaScript reads them.
+        InAppBrowser.ExecuteJS("getLocation(" + Input.location.lastData.latitude.ToString(CultureInfo.InvariantCulture) + "," +
+            Input.location.lastData.longitude.ToString(CultureInfo.InvariantCulture) + ");");
     }
 
     public void OnDisable()

@@ -91,10 +91,11 @@ public class PopupQuizEnd : Popup
                 for (int i = 0; i < questionOptions.Length; i++)
                 {
                     int index;
-                    // Only single-digit placeholders such as "{0}" are replaced; index 0 maps to
-                    // options[1] because options[0] holds the cloze text itself.
+                    // Only single-digit placeholders such as "{0}" are replaced, keeping what follows
+                    // them (e.g. "{0},"); index 0 maps to options[1] because options[0] holds the cloze
+                    // text itself.
                     if (questionOptions[i].Length >= 3 && questionOptions[i][0] == '{' && int.TryParse(questionOptions[i][1].ToString(), out index) && questionOptions[i][2] == '}')
-                        solution += question.options[index + 1] + " ";
+                        solution += question.options[index + 1] + questionOptions[i].Substring(3) + " ";
                     else
                         solution += questionOptions[i] + " ";
                 }

@@ -22,6 +22,20 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("STUB_WEB_BASE", null);
         Console.SetOut(Log);
         Host.Reset();
+        ResetStatics();
+    }
+
+    /// <summary>
+    /// The app started anew on the same data folder: the game's statics as in a new process.
+    /// </summary>
+    protected void Restart(params string[] commands)
+    {
+        ResetStatics();
+        Start(commands);
+    }
+
+    private static void ResetStatics()
+    {
         if (_initial == null)
         {
             _initial = new Dictionary<FieldInfo, object>();
