@@ -151,9 +151,12 @@ public static class Player
         Slider slider = go.GetComponent<Slider>();
         if (image != null && image.sprite != null) screen.Append(" (").Append(image.sprite.name).Append(')');
         if (text != null) screen.Append(" \"").Append(text.text).Append('"');
-        if (textMesh != null) screen.Append(" \"").Append(textMesh.text).Append('"');
-        if (textMesh != null) foreach (TMP_LinkInfo link in textMesh.textInfo.linkInfo)
+        if (textMesh != null)
+        {
+            screen.Append(" \"").Append(textMesh.text).Append('"');
+            foreach (TMP_LinkInfo link in textMesh.textInfo.linkInfo)
                 screen.Append(" [link ").Append(link.linkTextfirstCharacterIndex).Append('-').Append(link.linkTextfirstCharacterIndex + link.linkTextLength - 1).Append(']');
+        }
         if (dropdown != null && dropdown.options.Count > 0) screen.Append(" \"").Append(dropdown.options[dropdown.value].text).Append('"');
         if (slider != null) screen.Append(" = ").Append(slider.value.ToString(CultureInfo.InvariantCulture));
         if (go.GetComponent<IPointerClickHandler>() != null) screen.Append(" [click]");
