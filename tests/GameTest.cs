@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -83,6 +84,8 @@ public abstract class GameTest : IDisposable
     }
 
     protected string Screen => Player.Show();
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
 
     protected GameObject Find(string name) => Player.Find(new[] { name }, 0);
 

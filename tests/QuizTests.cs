@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Analytics;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static QuestionType;
@@ -190,7 +189,7 @@ public class QuizTests : GameTest
         Do("click Details:0");
         Assert.Null(Player.Find(new[] { "Info:4" }, 0));
         Do("click OK");
-        Assert.Equal("Quiz Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal("Quiz Menu", Scene);
         Assert.Equal(2, GameProgress.Stars[0]);
 
         Do("click LevelButton(Clone)", "click Finish");

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Analytics;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -14,7 +13,6 @@ public class ScreenTests : GameTest
 {
     private const string MapPage = "/data/LocalSite/index.html";
 
-    private static string Scene => SceneManager.GetActiveScene().name;
 
     private string Text(string name) => Find(name).GetComponent<Text>().text;
 

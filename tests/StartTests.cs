@@ -11,7 +11,6 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    private static string Scene => SceneManager.GetActiveScene().name;
 
     [Fact]
     public void LoadingOpensIntroAfterThreeSecondsThenMenuAndKeepsOneSetOfLoaders()

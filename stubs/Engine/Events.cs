@@ -23,8 +23,6 @@ namespace UnityEngine.Events
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] internal List<Delegate> m_Listeners = new List<Delegate>();
 
-        public void RemoveAllListeners() => m_Listeners.Clear();
-
         internal void AddPersistent(Object target, string method)
         {
             if (Method(target, method, 0) == null && Method(target, method, 1) == null)
@@ -54,7 +52,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => m_Listeners.Add(call);
-        public void RemoveListener(UnityAction call) => m_Listeners.Remove(call);
         public void Invoke() => Call();
     }
 
@@ -62,7 +59,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => m_Listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Listeners.Remove(call);
         public void Invoke(T0 arg0) => Call(arg0);
     }
 }

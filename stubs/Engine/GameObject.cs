@@ -54,12 +54,12 @@ namespace UnityEngine
         /// T may be a base class or an interface.
         public T GetComponent<T>() { foreach (Component c in m_Comps) if (c is T t) return t; return default; }
         public T[] GetComponents<T>() => m_Comps.OfType<T>().ToArray();
-        /// Self first, then depth-first; active objects only unless includeInactive.
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        /// Self first, then depth-first; active objects only.
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<GameObject>();
-            Walk(list, includeInactive);
+            Walk(list, false);
             return list.SelectMany(g => g.m_Comps.OfType<T>()).ToArray();
         }
 

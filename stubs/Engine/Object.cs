@@ -50,8 +50,8 @@ namespace UnityEngine
         public Transform transform => m_Go.m_Transform;
         public override string name { get => m_Go.name; set => m_Go.name = value; }
         public T GetComponent<T>() => m_Go.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_Go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_Go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => m_Go.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => m_Go.GetComponentsInChildren<T>();
     }
 
     public class Behaviour : Component

@@ -39,14 +39,13 @@ namespace TMPro
                         open = -1;
                     }
                 }
-                return new TMP_TextInfo { linkInfo = links.ToArray(), linkCount = links.Count };
+                return new TMP_TextInfo { linkInfo = links.ToArray() };
             }
         }
     }
 
     public class TMP_TextInfo
     {
-        public int linkCount;
         public TMP_LinkInfo[] linkInfo = new TMP_LinkInfo[0];
     }
 

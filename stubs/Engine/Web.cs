@@ -16,7 +16,7 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
 
         public UnityWebRequest(string url, DownloadHandler downloadHandler) { this.url = url; this.downloadHandler = downloadHandler; }
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, new DownloadHandlerBuffer());
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, new DownloadHandler());
 
         /// Sends and reads the answer at once: the returned operation is done.
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -36,7 +36,7 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
                 error = e is OperationCanceledException ? "Request timeout" : "Cannot connect to destination host: " + e.Message;
             }
-            return new UnityWebRequestAsyncOperation(this);
+            return new UnityWebRequestAsyncOperation();
         }
 
         /// STUB_WEB_BASE (read per request) replaces scheme, host and port; path and query stay.
@@ -52,20 +52,13 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; }
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class DownloadHandler
     {
         internal byte[] bytes = new byte[0];
-        public byte[] data => bytes;
         public string text => Encoding.UTF8.GetString(bytes);
     }
-
-    public class DownloadHandlerBuffer : DownloadHandler { }
 
     public class DownloadHandlerTexture : DownloadHandler
     {
