@@ -31,8 +31,8 @@ public class Location : MonoBehaviour
             maxWait--;
         }
 
-        // maxWait only reaches 0 when all 20 polls were spent still initialising.
-        if (maxWait < 1)
+        // Still initialising after all 20 polls: the service does not answer.
+        if (Input.location.status == LocationServiceStatus.Initializing)
         {
             InAppBrowser.ExecuteJS("error(\"Location-Service reagiert nicht\");");
             yield break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -46,6 +47,11 @@ public class PopupRecommendations : Popup
         StartCoroutine(GetLocation(CallLocationData));
     }
 
+    private void OnDisable()
+    {
+        Input.location.Stop();
+    }
+
     private void CallLocationData()
     {
         StartCoroutine(GetLocationData(parseData, handleError, _urlLocation));
@@ -68,7 +74,7 @@ public class PopupRecommendations : Popup
             yield return new WaitForSeconds(1);
             maxWait--;
         }
-        if (maxWait < 1)
+        if (Input.location.status == LocationServiceStatus.Initializing)
         {
             callback();
             yield break;
@@ -80,8 +86,10 @@ public class PopupRecommendations : Popup
             yield break;
         }
 
-        // Path segment of latitude, longitude and 100, joined by underscores.
-        _urlLocation = Input.location.lastData.latitude + "_" + Input.location.lastData.longitude + "_100";
+        // Path segment of latitude, longitude and 100, joined by underscores, with a decimal point
+        // whatever the device's culture.
+        _urlLocation = Input.location.lastData.latitude.ToString(CultureInfo.InvariantCulture) + "_" +
+            Input.location.lastData.longitude.ToString(CultureInfo.InvariantCulture) + "_100";
         callback();
     }
 

@@ -142,13 +142,13 @@ public class QuestionLoader : MonoBehaviour
                 break;
             case QuestionType.YESNO:
                 int ja;
-                // Yes/no and slider rows need column index 5; a shorter row would throw here.
-                if (!int.TryParse(list[antwortenVon], out ja)) return;
+                // Yes/no and slider rows need column index 5; a shorter row is dropped.
+                if (list.Count <= antwortenVon || !int.TryParse(list[antwortenVon], out ja)) return;
                 solutions.Add(ja);
                 break;
             case QuestionType.SLIDER:
                 int sliderWert;
-                if (!int.TryParse(list[antwortenVon], out sliderWert)) return;
+                if (list.Count <= antwortenVon || !int.TryParse(list[antwortenVon], out sliderWert)) return;
                 solutions.Add(sliderWert);
                 // Slider options follow the solution value without skipping empty cells.
                 for (int i = antwortenVon + 1; i < list.Count; i++)

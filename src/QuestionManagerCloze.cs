@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
@@ -58,6 +59,7 @@ public class QuestionManagerCloze : QuestionManager
         var lines = question.options[0].Split('\n');
         _text.Clear();
         _numAnswers = 0;
+        _gapOrder.Clear();
         for (int i = 0; i < lines.Length; i++)
         {
             // Placeholders are a single digit in braces, e.g. {0}. With "The {0} is {1}." the
@@ -106,17 +108,18 @@ public class QuestionManagerCloze : QuestionManager
     {
         bool allCorrect = true;
         string wrongAnswers = string.Empty;
-        // Filled gaps are found in text order. Each one must hold the answer whose index equals
-        // its position.
+        // Filled gaps are found in text order. Each one must hold the answer whose placeholder
+        // stands at its position.
         DragItem[] gaps = _text.GetComponentsInChildren<DragItem>();
-        // Gaps left empty make the answer wrong even if every placed item is right.
-        if (gaps.Length != _numAnswers)
+        // Gaps left empty make the answer wrong even if every placed item is right, also when
+        // another gap holds two items.
+        if (gaps.Length != _numAnswers || gaps.Select(item => item.transform.parent).Distinct().Count() != gaps.Length)
         {
             allCorrect = false;
         }
         for (int i = 0; i < gaps.Length; i++)
         {
-            if (gaps[i].Index != i)
+            if (i >= _gapOrder.Count || gaps[i].Index != _gapOrder[i])
             {
                 // Wrong picks are sent as a comma-terminated list.
                 wrongAnswers += gaps[i].GetName() + ",";

@@ -40,10 +40,12 @@ public class ToolFillList : MonoBehaviour
     }
 
     /// <summary>
-    /// Old entries are destroyed before the reload, so the list is empty while the request runs.
+    /// Old entries are destroyed and a running request is stopped before the reload, so the list is
+    /// empty while the request runs.
     /// </summary>
     public void OnSelectCategory(int i)
     {
+        StopAllCoroutines();
         // alte Einträge entfernen
         foreach (Transform child in transform)
         {

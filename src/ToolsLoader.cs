@@ -72,8 +72,8 @@ public class ToolEntry : MonoBehaviour
 
     public IEnumerator GetImage(string url)
     {
-        // This request is not disposed, unlike the list request.
-        UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
+        // Disposed when the download is done, like the list request.
+        using UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
         yield return www.SendWebRequest();
 
         if (www.isNetworkError || www.isHttpError)

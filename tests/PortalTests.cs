@@ -1,6 +1,7 @@
 // Jobs 11 and 12: the recommendations and the tools list read the portal replacement.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -69,6 +70,10 @@ public class PortalTests : GameTest
         Do("close", "click ToolEntry(Clone)");
         Assert.Equal("https://www.example.org/leitfaden/gespraech", InAppBrowser.OpenedURL);
         Assert.Equal(new[] { "Teamanalyse", "Leitfaden Mitarbeitergespräch" }, ToolOpens);
+
+        // A category picked before the first list has come stops that request.
+        Do("close", "click Back", "click Tools", "select Category 1", "wait 1");
+        Assert.Equal(staff, Tools());
     }
 
     [Fact]
@@ -86,6 +91,8 @@ public class PortalTests : GameTest
     {
         using PortalServer portal = new PortalServer(Web(FreeBase()));
         Environment.SetEnvironmentVariable("STUB_LOCATION", "52.52,13.40");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device with a decimal comma
         StartWithStars();
         Assert.Equal(new[] { false, false, true }, new[] { 3, 4, 5 }.Select(Quiz).ToArray());
         Assert.Matches("json/52.52_13.4_100/event/", Log.ToString());
@@ -105,6 +112,7 @@ public class PortalTests : GameTest
         Do("click Entry:2");
         Assert.Equal(links[titles[2]], InAppBrowser.OpenedURL);
         Assert.Equal(new[] { links[titles[2]] }, ToolOpens);
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]

@@ -32,7 +32,7 @@ public class QuizTests : GameTest
     {
         var q = Q;
         for (int i = 0; i < q.options.Count; i++)
-            if (q.type == CLOZE && i > 0) Drag(q.options[i], "Gap(Clone):" + (i - 1));
+            if (q.type == CLOZE && i > 0) Drag(q.options[i], "Gap(Clone):" + Regex.Matches(q.options[0], @"\{\d\}").Select(m => m.Value).ToList().IndexOf("{" + (i - 1) + "}"));
             else if (q.type == MULTIPLE && q.solutions[i] == 1) Tap(q.options[i]);
             else if (q.type == DRAGDROP && q.solutions[i] == 1) Drag(q.options[i], "Target");
         if (q.type == YESNO) Do(q.solutions[0] == 1 ? "click Yes" : "click No");
@@ -248,6 +248,18 @@ public class QuizTests : GameTest
         Play(1, CLOZE, Right, true);
         Play(2, CLOZE, () => { Drag("Unterarme", "Gap(Clone):0"); Drag("Füße", "Gap(Clone):1"); }, false, "Unterarme", "Füße");
         Play(1, CLOZE, () => Drag("Brand", "Gap(Clone):1"), false);
+        Play(1, CLOZE, () => { Drag("Brand", "Gap(Clone):0"); Drag("retten", "Gap(Clone):0"); Drag("löschen", "Gap(Clone):2"); }, false);
+
+        // Placeholders out of order, then in order: each question is judged by its own gaps.
+        Data("0,0,Q0,I,CLOZE,{1} vor {0},a,b\n0,1,Q1,I,CLOZE,{0} vor {1},c,d");
+        Do("click LevelButton(Clone)");
+        for (int i = 0; i < 2; i++)
+        {
+            Right();
+            Do("click Finish");
+            Assert.Contains("Text \"Richtig!\"", Screen);
+            Do("click OK");
+        }
     }
 
     [Fact]

@@ -68,7 +68,7 @@ public class RulesTests : GameTest
     {
         Loader<QuestionLoader>("_files", new[]
         {
-            new TextAsset("0,1,T,I,FOO,1\n0,1,T,I,MULTIPLE,A,ja\n0,1,T,I,YESNO,ja\n0,1,T,I,SLIDER,x,a\n" +
+            new TextAsset("0,1,T,I,YESNO\n0,1,T,I,SLIDER\n0,1,T,I,FOO,1\n0,1,T,I,MULTIPLE,A,ja\n0,1,T,I,YESNO,ja\n0,1,T,I,SLIDER,x,a\n" +
                 "0,1,T,I\nx,1,T,I,YESNO,1\n0,y,T,I,YESNO,1\n0,3,Alt,I,YESNO,0\n"),
             new TextAsset("0,3,Neu,I,YESNO,1\n"),
         });

@@ -76,6 +76,9 @@ namespace UnityEngine
     {
         /// Runs to the first yield now, then once a frame after Update (null: next frame; WaitForSeconds; AsyncOperation until done).
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
+
+        /// Ends this behaviour's coroutines where they wait.
+        public void StopAllCoroutines() => Host.StopRoutines(this);
     }
 
     public class ScriptableObject : Object

@@ -76,7 +76,7 @@ public class PortalServer : IDisposable
         var cats = categories.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
         var found = _entries.Where(e => e.type == type && (cats.Length == 0 || cats.Contains(e.category)));
         if (place == "all") return found.ToList();
-        var p = place.Replace(',', '.').Split('_');
+        var p = place.Split('_');
         var n = new double[3];
         for (int i = 0; i < 3; i++)
             if (p.Length != 3 || !double.TryParse(p[i], NumberStyles.Float, CultureInfo.InvariantCulture, out n[i])) return null;
