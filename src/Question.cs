@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
+public enum QuestionType { MULTIPLE, YESNO, DRAGDROP, SLIDER, CLOZE, NONE }
+
 public struct Question
 {
     public string text;             // Frage an den Spieler

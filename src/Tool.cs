@@ -1,7 +1,5 @@
 using System;
 
-public enum QuestionType { MULTIPLE, YESNO, DRAGDROP, SLIDER, CLOZE, NONE }
-
 /// <summary>
 /// Fields match the keys of the recommendation JSON that JsonUtility fills.
 /// </summary>
