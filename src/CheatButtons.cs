@@ -25,7 +25,7 @@ public class ActivateCheatButton : MonoBehaviour, IPointerClickHandler, IBeginDr
 
     public void OnBeginDrag(PointerEventData data)
     {
-        if (_clickCounter == 11)
+        if (_clickCounter == GameVariables.NumClicksForCheats)
         {
             GameState.SetCheatsActive(true);
             if (_cheatFeedback)
@@ -57,9 +57,9 @@ public class StarCheatButton : MonoBehaviour, IPointerClickHandler
         {
             for (int i = 0; i < LevelLoader.LevelCount; i++)
             {
-                if (GameProgress.Stars[i] < 3)
+                if (GameProgress.Stars[i] < GameConstants.MaxStarsPerLevel)
                 {
-                    GameProgress.SetStars(i, 3);
+                    GameProgress.SetStars(i, GameConstants.MaxStarsPerLevel);
                     SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
                     break;
                 }

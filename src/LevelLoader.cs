@@ -90,9 +90,9 @@ public class LevelLoader : MonoBehaviour
 
         // ranks
         int pos = 3;
-        string[] r = new string[4];
+        string[] r = new string[GameVariables.NumRanks];
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameVariables.NumRanks; i++)
         {
             if (pos + i < list.Count)
                 r[i] = list[pos + i];

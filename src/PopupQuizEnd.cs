@@ -37,7 +37,7 @@ public class PopupQuizEnd : Popup
             QuestionSummary qs = Instantiate(_questionSummaryPrefab, _questionContainer);
             // Pads numbers below ten with a leading zero, so the first question reads "01" and the
             // tenth reads "10".
-            qs.Init(StringLoader.GetString("_question") + (i < 9 ? " 0" : " ") + (i + 1), questions[i].text, questions[i].info, solution, questionResults[i]);
+            qs.Init(StringLoader.GetString(GameConstants.StringQuestion) + (i < 9 ? " 0" : " ") + (i + 1), questions[i].text, questions[i].info, solution, questionResults[i]);
             Instantiate(_linePrefab, _questionContainer);
 
             if (questionResults[i])
@@ -45,14 +45,14 @@ public class PopupQuizEnd : Popup
         }
 
         // rankDescriptions is indexed by star count, so only 0 to 3 stars have an entry.
-        if (stars >= 0 && stars < 4)
+        if (stars >= 0 && stars < GameVariables.NumRanks)
             _rankDescription.text = LevelLoader.GetLevelsByID(GameState.CurrentLevelID).rankDescriptions[stars];
 
-        _summaryTitle.text = StringLoader.GetString("_quizSummary") + " " + results + "/" + questions.Count;
+        _summaryTitle.text = StringLoader.GetString(GameConstants.StringQuizSummary) + " " + results + "/" + questions.Count;
 
         // At most three star images are set; with stars = 2 the first two are full and the third
         // empty.
-        for (int i = 0; i < 3 && i < _stars.Length; i++)
+        for (int i = 0; i < GameConstants.MaxStarsPerLevel && i < _stars.Length; i++)
             _stars[i].sprite = i < stars ? _fullStar : _emptyStar;
 
         // Rebuilds the layout now so the scroll position below applies to the final content
@@ -80,7 +80,7 @@ public class PopupQuizEnd : Popup
                 }
                 break;
             case QuestionType.YESNO:
-                solution = StringLoader.GetString(question.solutions[0] == 1 ? "_yes" : "_no");
+                solution = StringLoader.GetString(question.solutions[0] == 1 ? GameConstants.StringYes : GameConstants.StringNo);
                 break;
             case QuestionType.SLIDER:
                 // For sliders the first solution is the index of the correct option.

@@ -38,7 +38,7 @@ public class PopupRecommendations : Popup
         Input.location.Start();
         _hasData1 = false;
         _hasData2 = false;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < GameVariables.NumRecommendations; i++)
             _buttons.Add(Instantiate(_prefabRecommendationEntry, _entryList));
         _noneFoundText.SetActive(false);
 
@@ -106,7 +106,7 @@ public class PopupRecommendations : Popup
         // Visits links in random order so repeated openings show different picks.
         int[] rnd = Utilities.RandomRangeArray(0, _data.links.Count);
 
-        for (int i = 0; i < _data.links.Count && buttonIndex < 3; i++)
+        for (int i = 0; i < _data.links.Count && buttonIndex < GameVariables.NumRecommendations; i++)
         {
             tool t = _data.links[rnd[i]];
             // Skips links that are not absolute http or https URLs.

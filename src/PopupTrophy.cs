@@ -7,6 +7,6 @@ public class PopupTrophy : Popup {
     /// </summary>
     public void OpenReward()
     {
-        Application.OpenURL(StringLoader.GetString("_rewardLink"));
+        Application.OpenURL(StringLoader.GetString(GameConstants.StringRewardLink));
     }
 }

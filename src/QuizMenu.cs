@@ -23,12 +23,12 @@ public class QuizMenu : MonoBehaviour
 
         // Crossing 25 stars triggers a one-time popup, chosen by whether at least three trophies
         // are won.
-        bool wasLocked2 = GameState.TotalStarsOld < 25;
-        bool isLocked2 = GameProgress.TotalStars < 25;
+        bool wasLocked2 = GameState.TotalStarsOld < GameVariables.StarsUnlockFinish;
+        bool isLocked2 = GameProgress.TotalStars < GameVariables.StarsUnlockFinish;
         bool justUnlocked2 = GameState.TotalStarsOld >= 0 && wasLocked2 && !isLocked2;
         if (justUnlocked2)
         {
-            if (GameProgress.TotalTrophies >= 3)
+            if (GameProgress.TotalTrophies >= GameVariables.SpecialStarsUnlockFinish)
                 Instantiate(_popupTrophyPrefab);
             else
                 Instantiate(_popupNoTrophyPrefab);

@@ -6,7 +6,7 @@ public static class SaveManager
     /// The file name is the single place progress is stored; renaming it makes existing saves
     /// invisible to LoadProgress.
     /// </summary>
-    private static FileIO<SaveFileV1> _fileV1 = new FileIO<SaveFileV1>("progress.sav");
+    private static FileIO<SaveFileV1> _fileV1 = new FileIO<SaveFileV1>(GameConstants.SaveFileName);
 
     [System.Serializable]
     private class SaveFileV1
@@ -59,7 +59,7 @@ public static class SaveManager
             introChoices = new int[0];
             totalTrophies = 0;
             // Four trophy slots; ShowMap uses index 0 and ToolEntry index 1.
-            trophies = new bool[4] { false, false, false, false };
+            trophies = new bool[GameConstants.NumSpecialTrophies] { false, false, false, false };
             totalStars = 0;
             // One star slot per level known to LevelLoader, so LevelLoader must be awake before
             // this runs.

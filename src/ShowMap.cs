@@ -23,7 +23,7 @@ public class ShowMap : MonoBehaviour
 
         // SetTrophyDone gets StartBrowser as a callback; when it returns true the browser is
         // started directly here instead.
-        bool unlockNow = GameProgress.SetTrophyDone(0, StartBrowser);
+        bool unlockNow = GameProgress.SetTrophyDone((int)GameConstants.Trophy.MAP, StartBrowser);
         if (unlockNow)
         {
             StartBrowser();

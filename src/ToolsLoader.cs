@@ -40,7 +40,7 @@ public class ToolEntry : MonoBehaviour
     {
         // Opening a tool counts toward trophy 1; the link opens now or when SetTrophyDone invokes
         // the callback.
-        bool unlockNow = GameProgress.SetTrophyDone(1, StartBrowser);
+        bool unlockNow = GameProgress.SetTrophyDone((int)GameConstants.Trophy.TOOLS, StartBrowser);
         if (unlockNow)
         {
             StartBrowser();
