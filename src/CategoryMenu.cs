@@ -21,7 +21,7 @@ public class CategoryMenu : MonoBehaviour
     {
         List<Level> collection = LevelLoader.GetLevelsByCategory(category);
 
-        LevelButton buttonTMP;
+        LevelButton button;
         FlowGridLayout flowGridLayout = GetComponent<FlowGridLayout>();
 
         // Without a FlowGridLayout no buttons are created at all.
@@ -29,11 +29,11 @@ public class CategoryMenu : MonoBehaviour
         {
             for (int i = 0; i < collection.Count; i++)
             {
-                buttonTMP = Instantiate(_buttonPrefab, transform);
+                button = Instantiate(_buttonPrefab, transform);
                 // The button gets the index within the category, not the level id.
-                buttonTMP.Init(category, i, locked, unlockNow);
+                button.Init(category, i, locked, unlockNow);
 
-                flowGridLayout.AddItem(buttonTMP.GetComponent<RectTransform>()); //... und in das Layout aufnehmen
+                flowGridLayout.AddItem(button.GetComponent<RectTransform>()); //... und in das Layout aufnehmen
             }
         }
     }

@@ -125,10 +125,10 @@ public static class GameState
         get
         {
             //only after evry few quizzes
-            bool dummy = _recommendationsCounter % GameVariables.LevelsBetweenRecommendations == (GameVariables.LevelsBetweenRecommendations - 1);
+            bool afterFewQuizzes = _recommendationsCounter % GameVariables.LevelsBetweenRecommendations == (GameVariables.LevelsBetweenRecommendations - 1);
             //only in the comprehensive category
-            bool level = LevelLoader.GetLevelsByID(CurrentLevelID).category > 0;
-            return dummy && level;
+            bool comprehensiveCategory = LevelLoader.GetLevelsByID(CurrentLevelID).category > 0;
+            return afterFewQuizzes && comprehensiveCategory;
         }
     }
 

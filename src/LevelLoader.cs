@@ -90,12 +90,12 @@ public class LevelLoader : MonoBehaviour
 
         // ranks
         int pos = 3;
-        string[] r = new string[GameVariables.NumRanks];
+        string[] ranks = new string[GameVariables.NumRanks];
 
         for (int i = 0; i < GameVariables.NumRanks; i++)
         {
             if (pos + i < list.Count)
-                r[i] = list[pos + i];
+                ranks[i] = list[pos + i];
         }
 
         // Grows the category list so the category can be used as an index, e.g. category 3 creates
@@ -110,7 +110,7 @@ public class LevelLoader : MonoBehaviour
                 id,
                 list[1],
                 category,
-                r));
+                ranks));
 
         // Stored in file order, so the list position, not the id column, is the index used by
         // GetValuesByID.
@@ -118,7 +118,7 @@ public class LevelLoader : MonoBehaviour
           id,
           list[1],
           category,
-          r));
+          ranks));
     }
 
     /// <summary>

@@ -23,10 +23,10 @@ public class QuizMenu : MonoBehaviour
 
         // Crossing 25 stars triggers a one-time popup, chosen by whether at least three trophies
         // are won.
-        bool wasLocked2 = GameState.TotalStarsOld < GameVariables.StarsUnlockFinish;
-        bool isLocked2 = GameProgress.TotalStars < GameVariables.StarsUnlockFinish;
-        bool justUnlocked2 = GameState.TotalStarsOld >= 0 && wasLocked2 && !isLocked2;
-        if (justUnlocked2)
+        bool finishWasLocked = GameState.TotalStarsOld < GameVariables.StarsUnlockFinish;
+        bool finishIsLocked = GameProgress.TotalStars < GameVariables.StarsUnlockFinish;
+        bool finishJustUnlocked = GameState.TotalStarsOld >= 0 && finishWasLocked && !finishIsLocked;
+        if (finishJustUnlocked)
         {
             if (GameProgress.TotalTrophies >= GameVariables.SpecialStarsUnlockFinish)
                 Instantiate(_popupTrophyPrefab);

@@ -23,11 +23,11 @@ public class TrophyPopupHandler : MonoBehaviour
     public static void ShowPopup(UnityAction onSuccess = null)
     {
         // Throws if no TrophyPopupHandler has woken yet.
-        GameObject eventSystem = Instantiate(_instance._popup) as GameObject;
+        GameObject popup = Instantiate(_instance._popup) as GameObject;
         if(onSuccess != null)
         {
             // onSuccess runs when the popup's cancel button is clicked.
-            SimpleButton cancelButton = eventSystem.GetComponentInChildren<Popup>().GetCancelButton().GetComponent<SimpleButton>();
+            SimpleButton cancelButton = popup.GetComponentInChildren<Popup>().GetCancelButton().GetComponent<SimpleButton>();
             cancelButton.AddCallback(onSuccess);
         }
     }
