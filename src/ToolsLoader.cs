@@ -94,7 +94,7 @@ public class ToolEntry : MonoBehaviour
 
                 ratioFitter.aspectMode = AspectRatioFitter.AspectMode.FitInParent;
                 // e.g. a 300 by 150 logo gives an aspect ratio of 2.
-                ratioFitter.aspectRatio = (float)myTexture.width / (float)myTexture.height;
+                ratioFitter.aspectRatio = (float)myTexture.width / myTexture.height;
             }
         }
     }

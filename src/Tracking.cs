@@ -24,7 +24,6 @@ public class Tracking
     public static void SendAnswer(int levelNum, int questionNum, bool isCorrect, string answers)
     {
         string eventName = "QuizAnswer";
-        AnalyticsResult analyticsResult;
         // Key names and event names are what the analytics dashboard groups by, so changing them
         // splits the data.
         IDictionary<string, object> eventData = new Dictionary<string, object>()
@@ -35,7 +34,7 @@ public class Tracking
             {"Values", answers}
         };
 
-        analyticsResult = Analytics.CustomEvent(eventName, eventData);
+        Analytics.CustomEvent(eventName, eventData);
 
         // Only the answer event is also logged locally.
         Debug.Log("Send Answer: " + levelNum + "/" + questionNum + "/" + isCorrect + "/" + answers);
@@ -48,13 +47,12 @@ public class Tracking
     public static void OpenTool(string name)
     {
         string eventName = "ToolOpen";
-        AnalyticsResult analyticsResult;
         IDictionary<string, object> eventData = new Dictionary<string, object>()
         {
             {"Name", name}
         };
 
-        analyticsResult = Analytics.CustomEvent(eventName, eventData);
+        Analytics.CustomEvent(eventName, eventData);
     }
 
     /// <summary>
@@ -64,7 +62,7 @@ public class Tracking
     {
         // Sent each time the local map page is opened, including reopenings after returning from a
         // link.
-        AnalyticsResult analyticsResult = Analytics.CustomEvent("MapStart");
+        Analytics.CustomEvent("MapStart");
     }
 
     /// <summary>
@@ -73,7 +71,6 @@ public class Tracking
     public static void SetProfile(string education, string sector, string companySize)
     {
         string eventName = "Profile";
-        AnalyticsResult analyticsResult;
         IDictionary<string, object> eventData = new Dictionary<string, object>()
         {
             {"Education", education},
@@ -81,7 +78,7 @@ public class Tracking
             {"CompanySize", companySize}
         };
 
-        analyticsResult = Analytics.CustomEvent(eventName, eventData);
+        Analytics.CustomEvent(eventName, eventData);
     }
 
     /// <summary>
@@ -90,13 +87,12 @@ public class Tracking
     public static void GotBadge(int id)
     {
         string eventName = "Badge";
-        AnalyticsResult analyticsResult;
         IDictionary<string, object> eventData = new Dictionary<string, object>()
         {
             {"BadgeID", id}
         };
 
-        analyticsResult = Analytics.CustomEvent(eventName, eventData);
+        Analytics.CustomEvent(eventName, eventData);
     }
 
     /// <summary>
@@ -105,12 +101,11 @@ public class Tracking
     public static void GotStars(int value)
     {
         string eventName = "Stars";
-        AnalyticsResult analyticsResult;
         IDictionary<string, object> eventData = new Dictionary<string, object>()
         {
             {"StarCount", value}
         };
 
-        analyticsResult = Analytics.CustomEvent(eventName, eventData);
+        Analytics.CustomEvent(eventName, eventData);
     }
 }

@@ -23,7 +23,7 @@ public class TrophyPopupHandler : MonoBehaviour
     public static void ShowPopup(UnityAction onSuccess = null)
     {
         // Throws if no TrophyPopupHandler has woken yet.
-        GameObject popup = Instantiate(_instance._popup) as GameObject;
+        GameObject popup = Instantiate(_instance._popup);
         if(onSuccess != null)
         {
             // onSuccess runs when the popup's cancel button is clicked.
